@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -105,8 +106,8 @@ namespace OS.Tests
                 Row("1005", "Mesto=worn", "StoimV=500", "StoimAm=500", "SumIznos=500"));
             ui.Click("Test_data_button1");
 
-            var rows = ui.Table.Rows.Cast<System.Data.DataRow>().ToLookup(row => (string)row["Mesto"]);
-            string[] numbers = ui.Table.Rows.Cast<System.Data.DataRow>().Select(row => (string)row["Ninv"]).ToArray();
+            var rows = ui.Table.Rows.Cast<DataRow>().ToLookup(row => (string)row["Mesto"]);
+            string[] numbers = ui.Table.Rows.Cast<DataRow>().Select(row => (string)row["Ninv"]).ToArray();
             Assert.Equal(numbers.Length, numbers.Distinct().Count());
             Assert.All(numbers, ninv => Assert.True(ninv.Length <= 6 && int.TryParse(ninv, out _), ninv));
             Assert.NotEqual("5000", rows["db"].Single()["Ninv"]);
