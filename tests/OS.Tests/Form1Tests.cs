@@ -20,10 +20,10 @@ namespace OS.Tests
         public Form1Tests()
         {
             Sql("TRUNCATE \"OS\".tbpodr, \"OS\".tbgrvidos, \"OS\".tbmol, \"OS\".tbkop, \"OS\".tbobjos, \"OS\".tbdrmetobj, \"OS\".tbamortos");
-            Sql("INSERT INTO \"OS\".tbpodr VALUES (@p0, @p1, 813)", Unp, UnpDop);
-            Sql("INSERT INTO \"OS\".tbgrvidos VALUES ('A1', 8)");
-            Sql("INSERT INTO \"OS\".tbmol VALUES (@p0, @p1, 7)", Unp, UnpDop);
-            Sql("INSERT INTO \"OS\".tbkop VALUES (10)");
+            Sql("INSERT INTO \"OS\".tbpodr VALUES (@p0, @p1, @p2)", Unp, UnpDop, 813);
+            Sql("INSERT INTO \"OS\".tbgrvidos VALUES (@p0, @p1)", "A1", 8);
+            Sql("INSERT INTO \"OS\".tbmol VALUES (@p0, @p1, @p2)", Unp, UnpDop, 7);
+            Sql("INSERT INTO \"OS\".tbkop VALUES (@p0)", 10);
         }
 
         public void Dispose()
