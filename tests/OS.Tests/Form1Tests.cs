@@ -61,7 +61,7 @@ namespace OS.Tests
         {
             ui.Check("Show_RE_checkBox1");
             ui.Parse(Row("1000"), Row("1001", "Naim=Компьютер"));
-            string[] view = ui["Parse_file_richTextBox1"].Split('\n').Select(line => line.Trim()).ToArray();
+            string[] view = Lines(ui["Parse_file_richTextBox1"], "");
             Assert.Equal(new[] { "----Row No: 0----", "UNP: 100000001", "UNP_dop: Филиал", "CodePodr: 813", "Ninv: 1000", "Naim: Станок токарный" }, view.Take(6));
             Assert.Contains("----Row No: 1----", view);
             Assert.Contains("Naim: Компьютер", view);
