@@ -104,8 +104,8 @@ namespace OS
         }
 
         /// <summary>
-        /// Each check catches its own exceptions, so one failing check does not stop the rest. A
-        /// check run before a file is parsed fails on the null datatable.
+        /// Each check catches its own exceptions and closes the connection, so one failing check
+        /// does not stop the rest. A check run before a file is parsed fails on the null datatable.
         /// </summary>
         private void Test_data_button1_Click(object sender, EventArgs e)
         {
@@ -147,6 +147,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("0. Проверка CodePodr в базе из программы -> ОШИБКА...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Test_CodePodr_DB_2()
@@ -200,6 +201,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("1. Проверка CodePodr в базе из файла -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Test_Ninv_DB()
@@ -256,6 +258,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("2. Проверка Ninv в базе -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Test_Ninv_FILE()
@@ -371,6 +374,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("3 Проверка Shifr в базе -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Repair_NormSrok_DB()
@@ -414,6 +418,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("4 Восстановление NormSrok в базе -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Test_Norma_FILE()
@@ -537,6 +542,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("8 Проверка TN в базе -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
         private void Test_PriznNach_FILE()
@@ -612,6 +618,7 @@ namespace OS
             catch (Exception error)
             {
                 MessageBox.Show("10 Проверка CodeOpP в базе -> ...\n" + error.ToString());
+                conn.Close();
             }
         }
 

@@ -94,6 +94,11 @@ namespace OS.Tests
                     "-> -> 11 != 1 (10 строка)" }).ToArray();
             Assert.Equal(expected, Lines(report, "-> ->"));
             Assert.Empty(ui.Boxes);
+
+            // A check that fails after Open leaves the connection closed for the next one.
+            ui.Parse(Row("1010", "TN=abc"));
+            ui.Click("Test_data_button1");
+            Assert.StartsWith("8 Проверка TN в базе", Assert.Single(ui.Boxes));
         }
 
         [Fact]
