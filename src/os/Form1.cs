@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -679,24 +680,24 @@ namespace OS
                         // Naim is cut to at most 50 characters.
                         if (dc.ColumnName == "Naim") command += AddTextParameter(parameters, dr[dc].ToString().Substring(0, Math.Min(dr[dc].ToString().Length, 50))) + ",";
                         if (dc.ColumnName == "Shifr") command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
-                        if (dc.ColumnName == "Norma") command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                        if (dc.ColumnName == "Norma") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                         if (dc.ColumnName == "Datavv")
                         {
                             command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
                             p_datapost = dr[dc].ToString();
                         }
-                        if (dc.ColumnName == "StoimV") command += Convert.ToDouble(dr[dc]).ToString() + ",";
-                        if (dc.ColumnName == "StoimAm") command += Convert.ToDouble(dr[dc]).ToString() + ",";
-                        if (dc.ColumnName == "StoimVM") command += Convert.ToDouble(dr[dc]).ToString() + ",";
-                        if (dc.ColumnName == "StoimAmM") command += Convert.ToDouble(dr[dc]).ToString() + ",";
-                        if (dc.ColumnName == "SumIznos") command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                        if (dc.ColumnName == "StoimV") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
+                        if (dc.ColumnName == "StoimAm") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
+                        if (dc.ColumnName == "StoimVM") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
+                        if (dc.ColumnName == "StoimAmM") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
+                        if (dc.ColumnName == "SumIznos") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                         if (dc.ColumnName == "TN") command += Convert.ToInt32(dr[dc]).ToString() + ",";
                         if (dc.ColumnName == "Metod") command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
-                        if (dc.ColumnName == "KoefPoprav") command += Convert.ToDouble(dr[dc]).ToString() + ",";
-                        if (dc.ColumnName == "KoefUskor") command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                        if (dc.ColumnName == "KoefPoprav") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
+                        if (dc.ColumnName == "KoefUskor") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                         if (dc.ColumnName == "Mesto") command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
                         if (dc.ColumnName == "Dpostr") command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
-                        if (dc.ColumnName == "NormSrok") command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                        if (dc.ColumnName == "NormSrok") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                         if (dc.ColumnName == "PriznNach") command += Convert.ToInt32(dr[dc]).ToString() + ",";
                         if (dc.ColumnName == "Status") command += Convert.ToInt32(dr[dc]).ToString() + ",";
                         if (dc.ColumnName == "KS") command += AddTextParameter(parameters, dr[dc].ToString()) + ",";
@@ -734,9 +735,9 @@ namespace OS
                         command3 += AddTextParameter(parameters3, p_unp_dop) + ",";///unp_dop
                         command3 += AddTextParameter(parameters3, p_ninv) + ","; ///ninv
                         command3 += "'" + 1.ToString() + "',"; ///code
-                        // The mass goes into the statement as a quoted literal produced by
-                        // double.ToString() in the current culture's format.
-                        command3 += "'" + p1_massa.ToString() + "',"; ///massa
+                        // The mass goes into the statement as a quoted literal written with a
+                        // decimal point, whatever the current culture.
+                        command3 += "'" + p1_massa.ToString(CultureInfo.InvariantCulture) + "',"; ///massa
                         command3 += AddTextParameter(parameters3, p_datapost); ///datapost
                         conn.Open();
                         NpgsqlCommand command1 = new NpgsqlCommand("INSERT INTO tbdrmetobj (unp, unp_dop, ninv, code, massa, datapost) VALUES (" + command3 + ")", conn);
@@ -752,7 +753,7 @@ namespace OS
                         command3 += AddTextParameter(parameters3, p_unp_dop) + ",";///unp_dop
                         command3 += AddTextParameter(parameters3, p_ninv) + ","; ///ninv
                         command3 += "'" + 2.ToString() + "',"; ///code
-                        command3 += "'" + p2_massa.ToString() + "',"; ///massa
+                        command3 += "'" + p2_massa.ToString(CultureInfo.InvariantCulture) + "',"; ///massa
                         command3 += AddTextParameter(parameters3, p_datapost); ///datapost
                         conn.Open();
                         NpgsqlCommand command1 = new NpgsqlCommand("INSERT INTO tbdrmetobj (unp, unp_dop, ninv, code, massa, datapost) VALUES (" + command3 + ")", conn);
@@ -768,7 +769,7 @@ namespace OS
                         command3 += AddTextParameter(parameters3, p_unp_dop) + ",";///unp_dop
                         command3 += AddTextParameter(parameters3, p_ninv) + ","; ///ninv
                         command3 += "'" + 3.ToString() + "',"; ///code
-                        command3 += "'" + p3_massa.ToString() + "',"; ///massa
+                        command3 += "'" + p3_massa.ToString(CultureInfo.InvariantCulture) + "',"; ///massa
                         command3 += AddTextParameter(parameters3, p_datapost); ///datapost
                         conn.Open();
                         NpgsqlCommand command1 = new NpgsqlCommand("INSERT INTO tbdrmetobj (unp, unp_dop, ninv, code, massa, datapost) VALUES (" + command3 + ")", conn);
@@ -784,7 +785,7 @@ namespace OS
                         command3 += AddTextParameter(parameters3, p_unp_dop) + ",";///unp_dop
                         command3 += AddTextParameter(parameters3, p_ninv) + ","; ///ninv
                         command3 += "'" + 4.ToString() + "',"; ///code
-                        command3 += "'" + p4_massa.ToString() + "',"; ///massa
+                        command3 += "'" + p4_massa.ToString(CultureInfo.InvariantCulture) + "',"; ///massa
                         command3 += AddTextParameter(parameters3, p_datapost); ///datapost
                         conn.Open();
                         NpgsqlCommand command1 = new NpgsqlCommand("INSERT INTO tbdrmetobj (unp, unp_dop, ninv, code, massa, datapost) VALUES (" + command3 + ")", conn);
@@ -845,30 +846,30 @@ namespace OS
                             // the data column. It is sent as text for the server to convert.
                             command += AddTextParameter(parameters, Data_textBox1.Text) + ","; /// Дата расчета
                         }
-                        if (dc.ColumnName == "Norma") command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                        if (dc.ColumnName == "Norma") command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                         if (dc.ColumnName == "StoimV")
                         {
-                            command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                            command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                             StoimV = Convert.ToDouble(dr[dc]);
                             SV += StoimV;
                         }
                         if (dc.ColumnName == "StoimAm")
                         {
-                            command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                            command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                             StoimAm = Convert.ToDouble(dr[dc]);
                             SA += StoimAm;
                         }
                         if (dc.ColumnName == "SumIznos")
                         {
-                            command += Convert.ToDouble(dr[dc]).ToString() + ",";
+                            command += Convert.ToDouble(dr[dc]).ToString(CultureInfo.InvariantCulture) + ",";
                             // StoimV must come before SumIznos in the file. Otherwise StoimV is
                             // still 0 here and both derived values are written as 0. For example,
                             // StoimV 2000 and SumIznos 500 give 25 for iznosperc and 1500 for
                             // stoimost.
                             if (StoimV > 0)
                             {
-                                command += Math.Round((Convert.ToDouble(dr[dc]) / StoimV) * 100, 2).ToString() + ",";
-                                command += Math.Round(StoimV - Convert.ToDouble(dr[dc]), 2).ToString() + ",";
+                                command += Math.Round((Convert.ToDouble(dr[dc]) / StoimV) * 100, 2).ToString(CultureInfo.InvariantCulture) + ",";
+                                command += Math.Round(StoimV - Convert.ToDouble(dr[dc]), 2).ToString(CultureInfo.InvariantCulture) + ",";
                             }
                             else
                             {

@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using static OS.Tests.FormDriver;
 
@@ -146,6 +148,18 @@ namespace OS.Tests
                 Sql("SELECT t::text FROM \"OS\".tbdrmetobj t ORDER BY code").Select(row => row[0]));
             Assert.Equal(new[] { "(100000001,Филиал,813,1001,2020-12-13,12.5,2000,2000,500,25,1500,7,4,5)", "(100000001,Филиал,813,1002,2020-12-13,12.5,0,0,0,0,0,7,1,1)" },
                 Sql("SELECT t::text FROM \"OS\".tbamortos t ORDER BY ninv").Select(row => row[0]));
+
+            // A register from a culture with a decimal comma loads with the same values.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                ui.Parse(Row("1003", "Norma=12,5", "KoefPoprav=1,1", "Zoloto=0,5", "SumIznos=1000,4"));
+                ui.Click("Load_data_button1");
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Equal(new object[] { 12.5m, 1.1m, 0.5m, 12.5m, 50.02m, 999.6m },
+                Sql("SELECT o.norma, o.koefpoprav, m.massa, a.norma, a.iznosperc, a.stoimost FROM \"OS\".tbobjos o, \"OS\".tbdrmetobj m, \"OS\".tbamortos a WHERE o.ninv = @p0 AND m.ninv = @p0 AND a.ninv = @p0", "1003").Single());
         }
 
         [Fact]
