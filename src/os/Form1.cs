@@ -56,11 +56,12 @@ namespace OS
         }
         private void Parse_file_button2_Click(object sender, EventArgs e)
         {
+            StreamReader streamreader = null;
             try
             {
                 datatable = new DataTable();
                 // The register is read in the Windows-1251 code page.
-                StreamReader streamreader = new StreamReader(Parse_file_textBox1.Text, Encoding.GetEncoding(1251));
+                streamreader = new StreamReader(Parse_file_textBox1.Text, Encoding.GetEncoding(1251));
                 char[] delimiter = new char[] { '\t' };
                 // The header line gives the column names, and every column is string-typed. All
                 // later numeric use converts the text. An empty file makes ReadLine return null,
@@ -96,11 +97,15 @@ namespace OS
                         }
                     }
                 }
-                streamreader.Close();
             }
             catch (Exception err)
             {
                 MessageBox.Show(err.ToString());
+            }
+            finally
+            {
+                // The file is closed also when a line fails to parse.
+                if (streamreader != null) streamreader.Close();
             }
         }
 
@@ -268,12 +273,12 @@ namespace OS
             {
                 // Six passes, each re-sorting. A random replacement that lands next to an equal
                 // value is caught in the following pass. A duplicate produced in the sixth pass is
-                // left as it is.
+                // left as it is. One Random serves all passes, so each pass draws new numbers.
+                Random rand = new Random();
                 for (int i = 0; i < 6; i++)
                 {
                     Test_data_richTextBox1.AppendText("  2.1 Проверка Ninv в файле -> ...\n");
                     string prow = "-666";
-                    Random rand = new Random();
                     /// отсортирую по возрастанию для удобства
                     DataView dv = datatable.DefaultView;
                     // Every column is a string column, so the sort is textual: "10" comes before
