@@ -50,7 +50,7 @@ namespace os
                         case "colQtde":
                             // Quantities are compared as numbers, so "2" and "2,00" count as equal
                             // and nothing is written back. An empty or non-numeric entry throws
-                            // here, and the outer catch reports it as a stock problem.
+                            // here, and the outer catch cancels the edit and reports it.
                             if (System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].Value) !=
                                     System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].EditedFormattedValue))
                             {
@@ -67,13 +67,13 @@ namespace os
                                     var qqtd = (System.Convert.ToDecimal(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].EditedFormattedValue) -
                                         System.Convert.ToDecimal(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].Value));
 
-                                    // This branch runs when autoriza_estoque_zero is true and
-                                    // compares the new quantity against colEstoque alone. The
-                                    // other branch adds back the quantity this item already holds.
+                                    // This branch runs when autoriza_estoque_zero is true. Like
+                                    // the other branch, it compares the new quantity against
+                                    // colEstoque plus the quantity this item already holds.
                                     if (autoriza_estoque_zero == true)
                                     {
                                         if (System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].EditedFormattedValue) >
-                                            System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colEstoque"].Value))
+                                            System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colEstoque"].Value) + System.Convert.ToDouble(grid31.Rows[grid31.CurrentRow.Index].Cells["colQtde"].Value))
                                         {
                                             // Cancel is set before the throw, so the cell stays in
                                             // edit. The message then comes from the outer catch.
@@ -202,8 +202,9 @@ namespace os
             catch (System.Exception erro)
             {
                 // Any error in validation lands here. This includes conversion errors and the
-                // low-stock exception thrown above. The user only sees a message box, and the
-                // exception is not rethrown.
+                // low-stock exception thrown above. The edit is cancelled, so the value is not
+                // committed, and the user sees a message box; the exception is not rethrown.
+                e.Cancel = true;
                 System.Windows.Forms.MessageBox.Show("Problemas o estoque !!!\n\n" + erro.Message,
                   "ERRO !!!", System.Windows.Forms.MessageBoxButtons.OK,
                   System.Windows.Forms.MessageBoxIcon.Hand);
@@ -269,9 +270,9 @@ namespace os
 
                     for (int i = 0; i < dts4.pedido_item.Rows.Count; i++)
                     {
-                        // Deleted rows are still counted in Rows. Reading a field from one throws,
-                        // and that error ends up in the outer catch.
-                        if (System.Convert.ToDouble(dts4.pedido_item.Rows[i]["quantidade"]) <= 0)
+                        // Deleted rows are still counted in Rows, and reading a field from one
+                        // throws, so they are skipped as in the loops below.
+                        if (dts4.pedido_item.Rows[i].RowState != DataRowState.Deleted && System.Convert.ToDouble(dts4.pedido_item.Rows[i]["quantidade"]) <= 0)
                         {
                             throw new System.Exception("Produto com a quantidade zerada. Favor verificar!!!");
                         }
@@ -333,7 +334,8 @@ namespace os
                             ((DataRowView)ordem_servicoBindingSource.Current)["situacao"] = 4;
 
                             // remove os pedidos que não foram gerados
-                            for (int i = 0; i < dts4.pedido.Rows.Count; i++)
+                            // Backwards, because deleting an added row removes it from Rows.
+                            for (int i = dts4.pedido.Rows.Count - 1; i >= 0; i--)
                             {
 
                                 if (System.Convert.ToInt32(dts4.pedido.Rows[i]["pedido"]) < 0)
